@@ -72,7 +72,6 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject;
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
     }

@@ -237,6 +237,9 @@ public class GameTests
         Assert.Null(Seen("Cfpp"));
         Do("click Ok");
         Assert.Equal("Timetxt, text \"02:00\"", Seen("Timetxt"));
+        var game = (GameControll)UnityEngine.Object.FindObjectOfType(typeof(GameControll));
+        Assert.Equal("05:00", game.convertToHHMMSS(300));
+        Assert.Equal("02:05", game.convertToHHMMSS(125.7f));
         Assert.NotNull(Seen("Cfpp"));
         Assert.Contains("Advertisement.Show fail", Do("wait 121"));
         Assert.Equal("FailWind, canvas on", Seen("FailWind"));
@@ -369,14 +372,5 @@ public class GameTests
         Assert.Equal(0, PlayerPrefs.GetInt("car1"));
         Assert.NotNull(Seen("bikeselect"));
         Assert.Null(Seen("playlevel"));
-    }
-
-    [Fact]
-    public void RuleTimerText()
-    {
-        StartLevel("Level 1");
-        Assert.Equal("Timetxt, text \"05:00\"", Seen("Timetxt"));
-        var game = (GameControll)UnityEngine.Object.FindObjectOfType(typeof(GameControll));
-        Assert.Equal("02:05", game.convertToHHMMSS(125.7f));
     }
 }

@@ -336,14 +336,15 @@ public class GameControll : MonoBehaviour
 
         }
         
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
             PauseButton();
-        // GetButton is true on every frame the button is held, so holding Jump flips RunAdd once
-        // per frame.
-        if (CFInput.GetButton("Jump"))
+        // GetButtonDown is true only on the frame the button goes down, so each press of Jump
+        // flips RunAdd once.
+        if (CFInput.GetButtonDown("Jump"))
             RunAdd = !RunAdd;
         // Sprinting drains 0.008 mana per frame, and only while a movement axis is past the 0.1
-        // dead zone. Walking restores 0.4 per frame while mana is below 100.
+        // dead zone, and ends when mana runs out. Walking restores 0.4 per frame while mana is
+        // below 100.
         if (RunAdd && Player_On.GetComponent<StatusC>().mana > 0)
         {
             if (CFInput.GetAxis("Horizontal") > 0.1 || CFInput.GetAxis("Horizontal") < -0.1 || CFInput.GetAxis("Vertical") > 0.1 || CFInput.GetAxis("Vertical") < -0.1)
@@ -352,6 +353,8 @@ public class GameControll : MonoBehaviour
                 Player_On.GetComponent<CharacterMotorC>().movement.maxForwardSpeed = 15;
             }
         }
+        if (Player_On.GetComponent<StatusC>().mana <= 0)
+            RunAdd = false;
         if (!RunAdd)
         {
             Player_On.GetComponent<CharacterMotorC>().movement.maxForwardSpeed = 6;
@@ -703,7 +706,7 @@ public class GameControll : MonoBehaviour
             PauseWind.enabled = true;
             Cfpp.SetActive(false);
             healthScriptP.GetComponent<HealthBarC>().enabled = false;
-            StartCoroutine(Wait_pauseCanvas());
+            StartCoroutine("Wait_pauseCanvas");
         }
     }
     public void Restart()
@@ -720,6 +723,7 @@ public class GameControll : MonoBehaviour
     {
         Play_ButtonClickSound();
         PanelPause.GetComponent<Animator>().Play("Left");
+        StopCoroutine("Wait_pauseCanvas");
         StartCoroutine(Wait_DisablePause());
 
     }

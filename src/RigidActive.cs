@@ -13,6 +13,7 @@ public class RigidActive : MonoBehaviour {
     public int Score;
     public AudioClip Sound_Play;
     private AudioSource pl;
+    private bool dragging;
 	// Use this for initialization
 	void Start () {
         rd = GetComponent<Rigidbody>();
@@ -21,7 +22,7 @@ public class RigidActive : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (draganimal)
+        if (draganimal && !dragging)
         {
             StartCoroutine(Wait_drag());
         }
@@ -29,6 +30,7 @@ public class RigidActive : MonoBehaviour {
     IEnumerator Wait_drag()
     {
         draganimal = true;
+        dragging = true;
         // A small impulse of (1, 1, 0) plus a fixed tilt sends the animal flying. draganimal
         // clears after 1.5 s.
         rd.AddForce(1, 1, 0, ForceMode.Impulse);
@@ -36,6 +38,7 @@ public class RigidActive : MonoBehaviour {
         Instantiate(Particle_Generate, Point_1.position, Point_1.rotation);
         yield return new WaitForSeconds(1.5f);
         draganimal = false;
+        dragging = false;
         
     }
     private void OnTriggerEnter(Collider col)

@@ -87,7 +87,10 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) { Engine.Run(routine); }
 
-        public void StartCoroutine(string methodName) { StartCoroutine((IEnumerator)Engine.Call(this, methodName)); }
+        public void StartCoroutine(string methodName) { Engine.Run((IEnumerator)Engine.Call(this, methodName), this, methodName); }
+
+        /// <summary>Stops this script's coroutines that StartCoroutine started under that name.</summary>
+        public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -162,9 +165,23 @@ namespace UnityEngine
         public static readonly HashSet<string> buttons = new HashSet<string>();
         public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
+        static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
+        static readonly HashSet<string> buttonsLastFrame = new HashSet<string>();
+
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldLastFrame.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
         public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
+        public static bool GetButtonDown(string buttonName) { return buttons.Contains(buttonName) && !buttonsLastFrame.Contains(buttonName); }
+
+        /// <summary>At the end of a frame: what is held now is no longer pressed down in the next one.</summary>
+        internal static void EndFrame()
+        {
+            heldLastFrame.Clear();
+            heldLastFrame.UnionWith(held);
+            buttonsLastFrame.Clear();
+            buttonsLastFrame.UnionWith(buttons);
+        }
 
         public static float GetAxis(string axisName)
         {
@@ -348,16 +365,20 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className) { }
 
+        /// <summary>setX(value) sets field X; putExtra(name, value) adds an extra.</summary>
         public T Call<T>(string methodName, params object[] args)
         {
-            fields[methodName.Substring("set".Length)] = args[0];
+            if (methodName == "putExtra")
+                fields[(string)args[0]] = args[0] + "=" + args[1];
+            else
+                fields[methodName.Substring("set".Length)] = args[0];
             return (T)(object)this;
         }
 
         public void Call(string methodName, params object[] args)
         {
             var intent = (AndroidJavaObject)args[0];
-            Console.WriteLine(methodName + " " + intent.fields["Action"] + " " + intent.fields["Type"]);
+            Console.WriteLine(methodName + " " + string.Join(" ", intent.fields.Values));
         }
     }
 
@@ -365,12 +386,13 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className) { }
 
-        /// <summary>UnityPlayer.currentActivity is the game's activity; Intent.ACTION_X is "android.intent.action.X".</summary>
+        /// <summary>UnityPlayer.currentActivity is the game's activity; Intent.ACTION_X is "android.intent.action.X", EXTRA_X "android.intent.extra.X".</summary>
         public T GetStatic<T>(string fieldName)
         {
             if (fieldName == "currentActivity")
                 return (T)(object)new AndroidJavaObject("android.app.Activity");
-            return (T)(object)("android.intent.action." + fieldName.Substring("ACTION_".Length));
+            string[] parts = fieldName.Split('_', 2);
+            return (T)(object)("android.intent." + parts[0].ToLowerInvariant() + "." + parts[1]);
         }
     }
 
@@ -385,7 +407,7 @@ namespace UnityEngine
         public static bool quit;
         public static List<GameObject> objects = new List<GameObject>();
         internal static int pending = -1;
-        static List<(IEnumerator body, float resumeAt)> routines = new List<(IEnumerator body, float resumeAt)>();
+        internal static List<(IEnumerator body, float resumeAt, MonoBehaviour owner, string name)> routines = new List<(IEnumerator body, float resumeAt, MonoBehaviour owner, string name)>();
 
         public static string sceneName { get { return scenes[sceneIndex].name; } }
 
@@ -406,7 +428,8 @@ namespace UnityEngine
             var due = routines.Where(r => Time.time >= r.resumeAt).ToList();
             routines.RemoveAll(due.Contains);
             foreach (var routine in due)
-                Run(routine.body);
+                Run(routine.body, routine.owner, routine.name);
+            Input.EndFrame();
             if (pending < 0)
                 return false;
             sceneIndex = pending;
@@ -423,7 +446,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a coroutine to its next yield, and keeps it until its wait is over.</summary>
-        internal static void Run(IEnumerator body)
+        internal static void Run(IEnumerator body, MonoBehaviour owner = null, string name = null)
         {
             try
             {
@@ -436,7 +459,7 @@ namespace UnityEngine
                 return;
             }
             var wait = body.Current as WaitForSeconds;
-            routines.Add((body, Time.time + (wait == null ? 0 : wait.seconds)));
+            routines.Add((body, Time.time + (wait == null ? 0 : wait.seconds), owner, name));
         }
 
         /// <summary>Calls a script's message by name, private ones too; an exception is logged, as Unity does.</summary>

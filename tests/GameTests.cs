@@ -123,7 +123,7 @@ public class GameTests
     [Fact]
     public void J07_ShareStartsASendIntent()
     {
-        Assert.Contains("startActivity android.intent.action.SEND text/plain", Do("click shareText"));
+        Assert.Contains("startActivity android.intent.action.SEND text/plain android.intent.extra.TEXT=https://play.google.com/store/apps/details?id=" + allAds.PACKAGE_NAME, Do("click shareText"));
     }
 
     [Fact]
@@ -268,12 +268,12 @@ public class GameTests
     public void J17_TouchAnAnimal()
     {
         EnterLevel("Level 1");
-        Do("touch Fo", "wait 0.1");
+        Do("touch Fo", "wait 0.5");
         Assert.Contains("PlayClipAtPoint Sound_Play", log.ToString());
         Assert.Equal(50, GameControll.LevelScoreOnCollision);
-        Assert.StartsWith("Fo, kinematic False", Seen("Fo"));
-        Assert.DoesNotContain("velocity (0, 0, 0)", Seen("Fo"));
-        Assert.NotNull(Seen("Particle_Generate(Clone)"));
+        // One impulse and one burst of particles for the touch, not one each frame.
+        Assert.Equal("Fo, kinematic False, velocity (1, 1, 0)", Seen("Fo"));
+        Assert.Equal("Particle_Generate(Clone)", Seen("Particle_Generate(Clone)"));
     }
 
     [Fact]
@@ -292,7 +292,11 @@ public class GameTests
     {
         EnterLevel("Level 1");
         var status = GameObject.FindWithTag("Player").GetComponent<StatusC>();
-        Do("button Jump", "wait 1");
+        // Jump held for several frames is one press.
+        Input.buttons.Add("Jump");
+        Do("wait 0.2");
+        Input.buttons.Remove("Jump");
+        Do("wait 1");
         Assert.Equal(100, status.mana);
         Do("axis Vertical 1", "wait 1");
         Assert.InRange(status.mana, 99f, 99.9f);
@@ -301,6 +305,12 @@ public class GameTests
         Do("button Jump");
         Assert.Contains("top speed 6", Seen("Player_On"));
         Assert.True(status.mana > drained);
+        // Running out of mana ends the sprint.
+        Do("wait 1", "button Jump");
+        status.mana = 0.01f;
+        Do("wait 0.1");
+        Assert.Contains("top speed 6", Seen("Player_On"));
+        Assert.True(status.mana > 0);
     }
 
     [Fact]
@@ -323,6 +333,10 @@ public class GameTests
         Assert.NotEqual(timer, Seen("Timetxt"));
         Do("key Escape");
         Assert.Equal("PauseWind, canvas on", Seen("PauseWind"));
+        // Resumed before the panel's animation is over: time does not stop after all.
+        Do("click Resume", "wait 1");
+        Assert.Contains("time scale 1,", Seen("scene"));
+        Assert.Equal("PauseWind, canvas off", Seen("PauseWind"));
     }
 
     [Fact]

@@ -171,7 +171,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldLastFrame.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
-        public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return buttons.Contains(buttonName) && !buttonsLastFrame.Contains(buttonName); }
 
         /// <summary>At the end of a frame: what is held now is no longer pressed down in the next one.</summary>

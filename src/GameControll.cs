@@ -368,7 +368,7 @@ public class GameControll : MonoBehaviour
         // Timetxt shows the value from before this frame's decrement. sec is kept updated by the
         // formatter but is not read in this class.
         if (interval > 0 && starttime == true)
-            Timetxt.text = convertToHHMMSS(interval).ToString();
+            Timetxt.text = convertToHHMMSS(interval);
         // The timer has run out, so gameplay is shut down and the fail panel is shown. Resetting
         // interval to 0 keeps this from firing again on later frames.
         if (interval < 0)
@@ -659,10 +659,9 @@ public class GameControll : MonoBehaviour
         Time.timeScale = 1;        
         yield return new WaitForSeconds(3);
         Cfpp.SetActive(false);
-        int l1 = 200;
         // The new total is the saved total plus 200 for the level plus the points scored by
         // hitting animals. Example: 1000 + 200 + 50 = 1250.
-        PlayerPrefs.SetInt("TotalScore", ScoreLevel + l1 + LevelScoreOnCollision);
+        PlayerPrefs.SetInt("TotalScore", ScoreLevel + 200 + LevelScoreOnCollision);
         ScoreLevel = PlayerPrefs.GetInt("TotalScore");
         StartCoroutine(Wait_SuccessShow());
         // This runs only after the score has been saved, so a completed level always has its

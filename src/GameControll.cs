@@ -687,7 +687,7 @@ public class GameControll : MonoBehaviour
     /// <summary>
     /// Slows play to half speed, then shows the fail window after 1 s of scaled time.
     /// </summary>
-    IEnumerator Wait_FialWind()
+    IEnumerator Wait_FailWind()
     {
         Time.timeScale = 0.5f;
         yield return new WaitForSeconds(1);

@@ -12,12 +12,12 @@ public class RigidActive : MonoBehaviour {
     public bool draganimal;
     public int Score;
     public AudioClip Sound_Play;
-    private AudioSource pl;
+    private AudioSource audio;
     private bool dragging;
 	// Use this for initialization
 	void Start () {
         rd = GetComponent<Rigidbody>();
-        pl = GetComponent<AudioSource>();
+        audio = GetComponent<AudioSource>();
 	}
 	
 	// Update is called once per frame

@@ -28,9 +28,9 @@ public class inappurchase : MonoBehaviour
     private AudioSource audio;
     int scorecount;
     /// <summary>
-    /// p is the shown bike index and q the one just hidden; p moves in step with count.
+    /// shownBike moves in step with count; hiddenBike is the one just hidden.
     /// </summary>
-    int p, q;
+    int shownBike, hiddenBike;
     void Start()
     {
         Advertisement.Initialize("YOUR_GAME_ID");
@@ -87,12 +87,12 @@ public class inappurchase : MonoBehaviour
     public void nextteam()
     {
         Play_ButtonClickSound();
-        // Stops at p = 2, the last of the three bikes, so p and count stay within 0..2.
-        if (p < 2 || p == 0)
+        // Stops at shownBike = 2, the last of the three bikes, so it and count stay within 0..2.
+        if (shownBike < 2 || shownBike == 0)
         {
 
-            p = p + 1;
-            q = p - 1;
+            shownBike = shownBike + 1;
+            hiddenBike = shownBike - 1;
             count = count + 1;
             // A locked bike shows its price and Buy instead of Play; an owned bike clears the
             // price and shows Play.
@@ -134,18 +134,18 @@ public class inappurchase : MonoBehaviour
                     buy.gameObject.SetActive(false);
                     play.gameObject.SetActive(true);
                 }
-            bikes[p].SetActive(true);
-            bikes[q].SetActive(false);
+            bikes[shownBike].SetActive(true);
+            bikes[hiddenBike].SetActive(false);
         }
 
     }
     public void backteam()
     {
         Play_ButtonClickSound();
-        if (p > 0)
+        if (shownBike > 0)
         {
-            p = p - 1;
-            q = p + 1;
+            shownBike = shownBike - 1;
+            hiddenBike = shownBike + 1;
             count = count - 1;
             Debug.Log(count);
             // Bike 0 is always owned, so it never shows a price.
@@ -193,8 +193,8 @@ public class inappurchase : MonoBehaviour
                     buy.gameObject.SetActive(false);
                     play.gameObject.SetActive(true);
                 }
-            bikes[p].SetActive(true);
-            bikes[q].SetActive(false);
+            bikes[shownBike].SetActive(true);
+            bikes[hiddenBike].SetActive(false);
 
         }
         
@@ -339,7 +339,7 @@ public class inappurchase : MonoBehaviour
     public void ShowAd(string zone = "rewardedVideo")
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         // If no ad is ready, nothing is shown and no callback runs, so the not-enough screen stays
         // open.
         if (Advertisement.isReady(zone))
@@ -347,7 +347,7 @@ public class inappurchase : MonoBehaviour
             Advertisement.Show(zone, options);
         }
     }
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         // Only a finished ad unlocks; skipped and failed both go to ifVideoNotWatched.
         switch (result)

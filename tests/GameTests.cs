@@ -9,8 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, then the rules they rest on. Each starts a fresh game (its own
-/// PlayerPrefs folder, MainMenu freshly loaded) and plays it through the start's commands.
+/// One test for each thing the game does, then the rules they rest on. Each starts a fresh game
+/// (its own PlayerPrefs folder, MainMenu freshly loaded) and plays it through the start's commands.
 /// </summary>
 public class GameTests
 {
@@ -55,7 +55,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J01_MenuOpens()
+    public void MenuOpens()
     {
         Assert.Equal("exitwind, canvas off", Seen("exitwind"));
         Assert.Equal("ratewind, canvas off", Seen("ratewind"));
@@ -66,14 +66,14 @@ public class GameTests
     }
 
     [Fact]
-    public void J02_PlayOpensTheBikeSelect()
+    public void PlayOpensTheBikeSelect()
     {
         Do("click play");
         Assert.StartsWith("scene InAppurchase", Seen("scene"));
     }
 
     [Fact]
-    public void J03_SoundButtonMutesAndUnmutes()
+    public void SoundButtonMutesAndUnmutes()
     {
         Do("click triggerAudio");
         Assert.Equal(0, AudioListener.volume);
@@ -84,7 +84,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J04_RateWindowDisablesTheMenuAndLeadsOn()
+    public void RateWindowDisablesTheMenuAndLeadsOn()
     {
         Do("click ratewind1", "click play");
         Assert.Equal("ratewind, canvas on", Seen("ratewind"));
@@ -102,13 +102,13 @@ public class GameTests
     }
 
     [Fact]
-    public void J05_MoreGamesOpensTheDeveloperPage()
+    public void MoreGamesOpensTheDeveloperPage()
     {
         Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=Example+Studio", Do("click moregames"));
     }
 
     [Fact]
-    public void J06_ExitWindow()
+    public void ExitWindow()
     {
         Do("click exit");
         Assert.Equal("exitwind, canvas on", Seen("exitwind"));
@@ -121,13 +121,13 @@ public class GameTests
     }
 
     [Fact]
-    public void J07_ShareStartsASendIntent()
+    public void ShareStartsASendIntent()
     {
         Assert.Contains("startActivity android.intent.action.SEND text/plain android.intent.extra.TEXT=https://play.google.com/store/apps/details?id=" + allAds.PACKAGE_NAME, Do("click shareText"));
     }
 
     [Fact]
-    public void J08_BikeSelectOpens()
+    public void BikeSelectOpens()
     {
         PlayerPrefs.SetInt("TotalScore", 500);
         Do("click play");
@@ -140,7 +140,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J09_BrowseShowsPricesOwnedBikesAndStopsAtTheEnds()
+    public void BrowseShowsPricesOwnedBikesAndStopsAtTheEnds()
     {
         PlayerPrefs.SetInt("car1", 1);
         Do("click play", "click nextteam");
@@ -159,7 +159,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_BuyWithPointsConfirmsChargesAndSaves()
+    public void BuyWithPointsConfirmsChargesAndSaves()
     {
         PlayerPrefs.SetInt("TotalScore", 2000);
         Do("click play", "click nextteam");
@@ -183,7 +183,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J11_AFinishedAdUnlocksTheBikeFree()
+    public void AFinishedAdUnlocksTheBikeFree()
     {
         Do("click play", "click nextteam", "click bikeselect");
         Assert.Contains("Advertisement.Show rewardedVideo", Do("click watchVideo"));
@@ -194,7 +194,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J12_LeaveTheBikeSelect()
+    public void LeaveTheBikeSelect()
     {
         Do("click play", "key Escape");
         Assert.StartsWith("scene MainMenu", Seen("scene"));
@@ -203,7 +203,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J13_ChooseALevel()
+    public void ChooseALevel()
     {
         Do("click play", "click playlevel");
         Assert.Contains("Level 4: not completed", Do("show"));
@@ -212,7 +212,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J14_LevelOpensWithItsObjectsSkinAndAds()
+    public void LevelOpensWithItsObjectsSkinAndAds()
     {
         PlayerPrefs.SetInt("car1", 1);
         string shown = Do("click play", "click nextteam", "click playlevel", "level \"Level 4\"");
@@ -230,7 +230,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J15_CountdownRunsOutIntoTheFailWindow()
+    public void CountdownRunsOutIntoTheFailWindow()
     {
         EnterLevel("Level 12");
         Do("wait 4");
@@ -249,7 +249,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J16_GoalSavesScoreMarksCompletedAndShowsSuccess()
+    public void GoalSavesScoreMarksCompletedAndShowsSuccess()
     {
         PlayerPrefs.SetInt("TotalScore", 1000);
         StartLevel("Level 4");
@@ -265,7 +265,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J17_TouchAnAnimal()
+    public void TouchAnAnimal()
     {
         EnterLevel("Level 1");
         Do("touch Fo", "wait 0.5");
@@ -277,7 +277,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J18_ArrowSwitchesToTheSecondKindAtACountOf2()
+    public void ArrowSwitchesToTheSecondKindAtACountOf2()
     {
         EnterLevel("Level 4");
         Assert.Equal("Arrow, faces Ho", Seen("Arrow"));
@@ -288,7 +288,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J19_SprintDrainsManaOnlyWhileMoving()
+    public void SprintDrainsManaOnlyWhileMoving()
     {
         EnterLevel("Level 1");
         var status = GameObject.FindWithTag("Player").GetComponent<StatusC>();
@@ -314,7 +314,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J20_PauseStopsTimeUntilResumeAndNeverOverAnotherWindow()
+    public void PauseStopsTimeUntilResumeAndNeverOverAnotherWindow()
     {
         EnterLevel("Level 1");
         Do("wait 4", "click PauseButton");
@@ -340,7 +340,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J21_PlayerDies()
+    public void PlayerDies()
     {
         StartLevel("Level 1");
         Assert.Contains("Advertisement.Show fail", Do("set PlayerDead true", "wait 0.1"));
@@ -350,7 +350,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J22_QuestPanelSlidesInAndOut()
+    public void QuestPanelSlidesInAndOut()
     {
         EnterLevel("Level 1");
         Do("click animplay");
@@ -360,7 +360,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J23_AfterALevel()
+    public void AfterALevel()
     {
         Assert.Contains("Advertisement.Show entry", EnterLevel("Level 1"));
         Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=Example+Studio", Do("click RateUrl"));
@@ -379,7 +379,7 @@ public class GameTests
     }
 
     [Fact]
-    public void RuleSkippedAdLeavesTheBikeLocked()
+    public void SkippedAdLeavesTheBikeLocked()
     {
         Advertisement.result = ShowResult.Skipped;
         Do("click play", "click nextteam", "click bikeselect", "click watchVideo");
